@@ -1,0 +1,4 @@
+public interface IPoolDespawn
+{
+    void OnDespawned();
+}

@@ -1,0 +1,4 @@
+public interface IPoolSpawn
+{
+    void OnSpawned();
+}

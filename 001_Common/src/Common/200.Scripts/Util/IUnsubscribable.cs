@@ -1,0 +1,7 @@
+namespace Scripts.Util
+{
+    public interface IUnsubscribable
+    {
+        void Unsubscribe(uint observerId);
+    }
+}

@@ -1,0 +1,6 @@
+public enum Compare
+{
+    Less,
+    Equal,
+    Greater
+}

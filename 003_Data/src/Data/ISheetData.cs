@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace CyvaVan.Data
+{
+    public interface IWithData<T> where T : ISheetData
+    {
+        T Data { get; set; }
+    }
+}
