@@ -29,6 +29,7 @@ namespace System.Runtime.CompilerServices
     [global::System.AttributeUsageAttribute(AttributeTargets.Class | AttributeTargets.Event | AttributeTargets.Field | AttributeTargets.GenericParameter | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.ReturnValue, AllowMultiple = false, Inherited = false)]
     internal sealed partial class NullableAttribute : global::System.Attribute
     {
+        public readonly byte[] NullableFlags;
         /// <inheritdoc cref="global::System.Runtime.CompilerServices.NullableAttribute(byte)"/>
         public NullableAttribute(byte value) => NullableFlags = new byte[] { value };
         /// <inheritdoc cref="global::System.Runtime.CompilerServices.NullableAttribute(byte[])"/>
@@ -48,6 +49,7 @@ namespace System.Runtime.CompilerServices
     [global::System.AttributeUsageAttribute(AttributeTargets.Class | AttributeTargets.Delegate | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Struct, AllowMultiple = false, Inherited = false)]
     internal sealed partial class NullableContextAttribute : global::System.Attribute
     {
+        public readonly byte Flag;
         /// <inheritdoc cref="global::System.Runtime.CompilerServices.NullableContextAttribute(byte)"/>
         public NullableContextAttribute(byte value) => Flag = value;
     }

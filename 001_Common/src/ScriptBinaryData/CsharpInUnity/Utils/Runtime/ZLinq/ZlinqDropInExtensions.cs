@@ -1961,7 +1961,8 @@ internal static class ZLinqDropInExtensions {
         /// </returns>
         public static (TSource[] Array, int Size) ToArrayPool<TSource>(this IEnumerable<TSource> source)
         {
-            return ValueEnumerableExtensions.ToArrayPool((source ?? throw new ArgumentNullException(nameof(source))).AsValueEnumerable());
+            var (array, size) = ValueEnumerableExtensions.ToArrayPool((source ?? throw new ArgumentNullException(nameof(source))).AsValueEnumerable());
+            return (array, size);
         }
 
         /// <summary>Creates a <see cref="System.Collections.Generic.Dictionary{TKey,TValue}"/> from this key-value pair enumerable.</summary>

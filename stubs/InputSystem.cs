@@ -1,0 +1,55 @@
+// Stand-in for Unity's Input System (UnityEngine.InputSystem): actions that the host performs in the device's place,
+// and processors registered and looked up by name.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.InputSystem
+{
+    public class InputControl { }
+
+    public class InputAction
+    {
+        public InputAction(string name = null) => this.name = name;
+
+        public string name { get; }
+
+        public event Action<CallbackContext> performed;
+
+        /// <summary>The device's part: performs the action with a button value.</summary>
+        public void Perform(float value) => performed?.Invoke(new CallbackContext(value));
+
+        public readonly struct CallbackContext
+        {
+            private const float PressPoint = 0.5f;
+            private readonly float _value;
+
+            internal CallbackContext(float value) => _value = value;
+
+            public bool ReadValueAsButton() => _value >= PressPoint;
+        }
+    }
+
+    public abstract class InputProcessor
+    {
+    }
+
+    public abstract class InputProcessor<TValue> : InputProcessor where TValue : struct
+    {
+        public abstract TValue Process(TValue value, InputControl control);
+    }
+
+    public static class InputSystem
+    {
+        private static readonly Dictionary<string, Type> Processors = new(StringComparer.OrdinalIgnoreCase);
+
+        public static void RegisterProcessor<T>(string name = null) => RegisterProcessor(typeof(T), name);
+
+        public static void RegisterProcessor(Type type, string name = null)
+        {
+            name ??= type.Name.EndsWith("Processor") ? type.Name.Substring(0, type.Name.Length - "Processor".Length) : type.Name;
+            Processors[name] = type;
+        }
+
+        public static Type TryGetProcessor(string name) => Processors.TryGetValue(name, out var type) ? type : null;
+    }
+}
