@@ -4,6 +4,7 @@ using CyvaVan.Util;
 using Newtonsoft.Json;
 using NCalc;
 using UnityEngine;
+using ZLinq;
 
 namespace CyvaVan.Data
 {
