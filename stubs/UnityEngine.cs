@@ -130,10 +130,14 @@ namespace UnityEngine
                 }
             }
 
+            // No host's context: continuations of the waits that complete run here, in the frame loop.
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             foreach (var wait in Waits.ToArray())
             {
                 if (wait()) Waits.Remove(wait);
             }
+            SynchronizationContext.SetSynchronizationContext(context);
         }
 
         /// <summary>Runs the given number of frames of the given length.</summary>
