@@ -7,6 +7,7 @@ using UnityEngine.SceneManagement;
 using System.Reflection;
 using UnityEngine.Pool;
 using UnityEngine.Scripting;
+using ZLinq;
 using Object = UnityEngine.Object;
 
 public static partial class PoolManager
