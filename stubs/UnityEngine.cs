@@ -130,10 +130,15 @@ namespace UnityEngine
                 }
             }
 
+            // Continuations run here, as on Unity's player loop, not posted to the host's SynchronizationContext (a test runner's).
+            var hostContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             foreach (var wait in Waits.ToArray())
             {
                 if (wait()) Waits.Remove(wait);
             }
+
+            SynchronizationContext.SetSynchronizationContext(hostContext);
         }
 
         /// <summary>Runs the given number of frames of the given length.</summary>
