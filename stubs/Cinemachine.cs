@@ -47,7 +47,7 @@ namespace Unity.Cinemachine
         {
             foreach (var extension in GetComponentsInChildren<CinemachineExtension>(true))
             {
-                if (extension.gameObject == gameObject && extension.enabled)
+                if (extension.gameObject == gameObject)
                 {
                     extension.InvokePostPipelineStageCallback(this, stage, ref State, deltaTime);
                 }
@@ -61,16 +61,13 @@ namespace Unity.Cinemachine
 
         private readonly Dictionary<CinemachineVirtualCameraBase, VcamExtraStateBase> _extraState = new();
 
-        public abstract class VcamExtraStateBase
-        {
-            public CinemachineVirtualCameraBase Vcam;
-        }
+        public abstract class VcamExtraStateBase { }
 
         protected T GetExtraState<T>(CinemachineVirtualCameraBase vcam) where T : VcamExtraStateBase, new()
         {
             if (!_extraState.TryGetValue(vcam, out var extra))
             {
-                extra = _extraState[vcam] = new T { Vcam = vcam };
+                extra = _extraState[vcam] = new T();
             }
 
             return (T)extra;

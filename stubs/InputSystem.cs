@@ -9,10 +9,6 @@ namespace UnityEngine.InputSystem
 
     public class InputAction
     {
-        public InputAction(string name = null) => this.name = name;
-
-        public string name { get; }
-
         public event Action<CallbackContext> performed;
 
         /// <summary>The device's part: performs the action with a button value.</summary>
@@ -29,11 +25,7 @@ namespace UnityEngine.InputSystem
         }
     }
 
-    public abstract class InputProcessor
-    {
-    }
-
-    public abstract class InputProcessor<TValue> : InputProcessor where TValue : struct
+    public abstract class InputProcessor<TValue> where TValue : struct
     {
         public abstract TValue Process(TValue value, InputControl control);
     }
@@ -42,10 +34,9 @@ namespace UnityEngine.InputSystem
     {
         private static readonly Dictionary<string, Type> Processors = new(StringComparer.OrdinalIgnoreCase);
 
-        public static void RegisterProcessor<T>(string name = null) => RegisterProcessor(typeof(T), name);
-
-        public static void RegisterProcessor(Type type, string name = null)
+        public static void RegisterProcessor<T>(string name = null)
         {
+            var type = typeof(T);
             name ??= type.Name.EndsWith("Processor") ? type.Name.Substring(0, type.Name.Length - "Processor".Length) : type.Name;
             Processors[name] = type;
         }

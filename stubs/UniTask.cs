@@ -67,10 +67,6 @@ namespace Cysharp.Threading.Tasks
             return WaitUntil(() => (ignoreTimeScale ? Time.unscaledTime : Time.time) >= end, delayTiming, cancellationToken);
         }
 
-        public static UniTask Delay(int millisecondsDelay, bool ignoreTimeScale = false,
-            PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default) =>
-            Delay(TimeSpan.FromMilliseconds(millisecondsDelay), ignoreTimeScale, delayTiming, cancellationToken);
-
         /// <summary>Runs on without being awaited; an exception goes to Debug.LogException.</summary>
         public void Forget() => _task?.ContinueWith(t => Debug.LogException(t.Exception?.InnerException),
             TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
@@ -85,8 +81,6 @@ namespace Cysharp.Threading.Tasks
 
         public ConfiguredTaskAwaitable<T>.ConfiguredTaskAwaiter GetAwaiter() =>
             (_task ?? Task.FromResult(default(T))).ConfigureAwait(false).GetAwaiter();
-
-        public void Forget() => new UniTask(_task).Forget();
     }
 
     [AsyncMethodBuilder(typeof(AsyncUniTaskVoidMethodBuilder))]

@@ -35,8 +35,6 @@ namespace Unity.Collections
 
         public bool IsCreated => _array != null;
 
-        public int Length => _array.Length;
-
         public T this[int index]
         {
             get => _array[index];
@@ -79,8 +77,6 @@ namespace Unity.Jobs
     /// <summary>Jobs run when they are scheduled, so a handle is always complete.</summary>
     public struct JobHandle
     {
-        public bool IsCompleted => true;
-
         public void Complete() { }
     }
 

@@ -197,9 +197,7 @@ namespace UnityEngine
         public static void LogError(object message) => Write(message, LogType.Error);
         public static void LogError(object message, Object context) => Write(message, LogType.Error);
 
-        public static void LogException(Exception exception) => LogException(exception, null);
-
-        public static void LogException(Exception exception, Object context)
+        public static void LogException(Exception exception)
         {
             Console.Error.WriteLine(exception);
             Application.RaiseLog(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
@@ -366,8 +364,6 @@ namespace UnityEngine
         private readonly bool _isAsset;
         internal Scene OwnScene;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool isAsset)
@@ -402,11 +398,9 @@ namespace UnityEngine
             if (value) AwakeIfActive();
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            var component = (Component)Activator.CreateInstance(type, true);
+            var component = (T)Activator.CreateInstance(typeof(T), true);
             AttachComponent(component);
             if (activeInHierarchy && component is MonoBehaviour behaviour) behaviour.AwakeOnce();
             return component;
@@ -521,10 +515,7 @@ namespace UnityEngine
             gameObject.GetComponentsInChildren(includeInactive, results);
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -553,7 +544,6 @@ namespace UnityEngine
 
         internal void Invoke(string message)
         {
-            if (!enabled && message != "Awake") return;
             for (var type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
             {
                 var method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
@@ -564,14 +554,14 @@ namespace UnityEngine
                 }
                 catch (TargetInvocationException e)
                 {
-                    Debug.LogException(e.InnerException, this);
+                    Debug.LogException(e.InnerException);
                 }
                 return;
             }
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private readonly List<Transform> _children = new();
         private Transform _parent;
@@ -581,12 +571,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         internal IReadOnlyList<Transform> Children => _children;
-
-        public int childCount => _children.Count;
-
-        public Transform GetChild(int index) => _children[index];
-
-        public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
 
         public Transform parent
         {
@@ -684,8 +668,6 @@ namespace UnityEngine
         internal ResourceRequest(Object asset) => this.asset = asset;
 
         public Object asset { get; }
-
-        public bool isDone => true;
     }
 
     public static class Resources
@@ -926,16 +908,9 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene : IEquatable<Scene>
     {
-        internal Scene(int handle, string name)
-        {
-            this.handle = handle;
-            this.name = name;
-        }
+        internal Scene(int handle) => this.handle = handle;
 
         public int handle { get; }
-        public string name { get; }
-
-        public bool IsValid() => handle != 0;
 
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
@@ -961,7 +936,7 @@ namespace UnityEngine.SceneManagement
             return true;
         }
 
-        public static Scene CreateScene(string sceneName) => new(_nextHandle++, sceneName);
+        public static Scene CreateScene(string sceneName) => new(_nextHandle++);
 
         internal static void RaiseSceneUnloaded(Scene scene) => sceneUnloaded?.Invoke(scene);
     }

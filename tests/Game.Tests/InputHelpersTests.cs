@@ -9,7 +9,7 @@ public class InputHelpersTests
     [Fact]
     public void ButtonObservablesSplitPressesFromReleases()
     {
-        var action = new InputAction("Fire");
+        var action = new InputAction();
         var (downs, ups) = (0, 0);
         using var down = action.ButtonDownAsObservable().Subscribe(_ => downs++);
         using var up = action.ButtonUpAsObservable().Subscribe(_ => ups++);

@@ -70,7 +70,7 @@ public class TestModeTests : IDisposable
     {
         var hosted = false;
         _localTest.OnLocalTestHost += () => hosted = true;
-        _manager.networkAddress = "192.168.0.2";
+        _manager.networkAddress = "remote-host";
 
         _localTest.StartHost();
 
