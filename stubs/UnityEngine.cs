@@ -190,12 +190,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Write(message, LogType.Log);
-        public static void Log(object message, Object context) => Write(message, LogType.Log);
-        public static void LogWarning(object message) => Write(message, LogType.Warning);
-        public static void LogWarning(object message, Object context) => Write(message, LogType.Warning);
-        public static void LogError(object message) => Write(message, LogType.Error);
-        public static void LogError(object message, Object context) => Write(message, LogType.Error);
+        public static void Log(object message, Object context = null) => Write(message, LogType.Log);
+        public static void LogWarning(object message, Object context = null) => Write(message, LogType.Warning);
+        public static void LogError(object message, Object context = null) => Write(message, LogType.Error);
 
         public static void LogException(Exception exception)
         {

@@ -26,8 +26,8 @@ public class CommandInterpreterTests : IDisposable
         hint.transform.SetParent(_console.transform);
         _panel = _console.AddComponent<AutoCompletePanel>();
         _interpreter = _console.AddComponent<CommandInterpreter>();
-        Set(_panel, "originalText", hint);
-        Set(_interpreter, "autoCompletePanel", _panel);
+        SceneFields.Set(_panel, "originalText", hint);
+        SceneFields.Set(_interpreter, "autoCompletePanel", _panel);
         _console.SetActive(true);
         Application.logMessageReceived += OnLog;
     }
@@ -40,10 +40,6 @@ public class CommandInterpreterTests : IDisposable
 
     private void OnLog(string message, string stackTrace, LogType type) =>
         (type == LogType.Warning ? _warnings : _logs).Add(message);
-
-    private static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(target, value);
 
     private string[] Hints(string line)
     {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using CyvaVan.GameLog;
 using CyvaVan.Util;
 using Mirror;
@@ -31,15 +30,12 @@ public class GameLoggerTests : IDisposable
         var line = new GameObject("line");
         line.transform.SetParent(_root.transform);
         var element = line.AddComponent<GameLogElement>();
-        Set(element, "text", line.AddComponent<TextMeshProUGUI>());
-        Set(element, "displayTime", 1f);
-        Set(logger, "originElement", element);
-        Set(logger, "maxElementCount", maxElementCount);
+        SceneFields.Set(element, "text", line.AddComponent<TextMeshProUGUI>());
+        SceneFields.Set(element, "displayTime", 1f);
+        SceneFields.Set(logger, "originElement", element);
+        SceneFields.Set(logger, "maxElementCount", maxElementCount);
         _root.SetActive(true);
     }
-
-    private static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
     private static void Log(string who) => GameLogger.Log(new Kill { Who = who });
 

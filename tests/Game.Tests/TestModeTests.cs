@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using kcp2k;
 using Mirror;
 using UnityEngine;
@@ -21,7 +20,7 @@ public class TestModeTests : IDisposable
         _manager.transport = _manager.gameObject.AddComponent<KcpTransport>();
         _manager.playerPrefab = Add<NetworkPlayer>().gameObject;
         _localTest = Add<LocalTest>();
-        typeof(LocalTest).GetField("transport", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_localTest, _manager.transport);
+        SceneFields.Set(_localTest, "transport", _manager.transport);
         Add<LobbyManager>();
     }
 
