@@ -1,6 +1,8 @@
 // Stand-in for Unity.Collections, Unity.Jobs, Unity.Burst and Unity.Mathematics: native containers on managed memory,
 // jobs that run at once when scheduled, plain Burst attributes, and the float4 maths that the game calls.
 using System;
+using System.Linq;
+using Unity.Collections;
 using Unity.Jobs;
 
 namespace Unity.Collections
@@ -26,20 +28,34 @@ namespace Unity.Collections
     [AttributeUsage(AttributeTargets.Field)]
     public class NativeDisableParallelForRestrictionAttribute : Attribute { }
 
-    public struct NativeArray<T> : IDisposable where T : struct
+    /// <summary>The engine's safety check: a parallel-for job's array takes only the indices of the batch that runs.</summary>
+    internal interface IParallelForRange
+    {
+        void SetRange(int minIndex, int maxIndex);
+    }
+
+    public struct NativeArray<T> : IDisposable, IParallelForRange where T : struct
     {
         private T[] _array;
+        private int _minIndex;
+        private int _maxIndex;
 
         public NativeArray(int length, Allocator allocator, NativeArrayOptions options = NativeArrayOptions.ClearMemory) =>
-            _array = new T[length];
+            (_array, _minIndex, _maxIndex) = (new T[length], 0, length - 1);
 
         public bool IsCreated => _array != null;
 
         public T this[int index]
         {
-            get => _array[index];
-            set => _array[index] = value;
+            get => _array[CheckRange(index)];
+            set => _array[CheckRange(index)] = value;
         }
+
+        void IParallelForRange.SetRange(int minIndex, int maxIndex) => (_minIndex, _maxIndex) = (minIndex, maxIndex);
+
+        private int CheckRange(int index) => index < _minIndex || index > _maxIndex
+            ? throw new IndexOutOfRangeException($"Index {index} is out of restricted IJobParallelFor range [{_minIndex}...{_maxIndex}]")
+            : index;
 
         public void Dispose() => _array = null;
     }
@@ -94,7 +110,20 @@ namespace Unity.Jobs
         public static JobHandle Schedule<T>(this T jobData, int arrayLength, int innerloopBatchCount, JobHandle dependsOn = default)
             where T : struct, IJobParallelFor
         {
-            for (var i = 0; i < arrayLength; i++) jobData.Execute(i);
+            object job = jobData;
+            var restricted = typeof(T).GetFields().Where(field => typeof(IParallelForRange).IsAssignableFrom(field.FieldType)
+                && !field.IsDefined(typeof(ReadOnlyAttribute), false) && !field.IsDefined(typeof(NativeDisableParallelForRestrictionAttribute), false)).ToArray();
+            for (var begin = 0; begin < arrayLength; begin += innerloopBatchCount)
+            {
+                var end = Math.Min(begin + innerloopBatchCount, arrayLength);
+                foreach (var field in restricted)
+                {
+                    var array = (IParallelForRange)field.GetValue(job);
+                    array.SetRange(begin, end - 1);
+                    field.SetValue(job, array);
+                }
+                for (var i = begin; i < end; i++) ((IJobParallelFor)job).Execute(i);
+            }
             return default;
         }
     }

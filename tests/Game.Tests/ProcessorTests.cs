@@ -21,6 +21,20 @@ public class ProcessorTests
     }
 
     [Fact]
+    public void ProcessGoesOnAfterALateAddIsMovedToTheFront()
+    {
+        using var processor = new Processor<int>(66);
+        for (var i = 0; i < 65; i++) processor.Add("1", AddNumber);
+        var value = 0;
+        processor.Process(ref value);
+        processor.Add("100", AddNumber);
+        processor.Process(ref value);
+
+        processor.Process(ref value);
+        Assert.Equal(65 + 2 * 165, value);
+    }
+
+    [Fact]
     public void AddPastCapacityThrowsAndSecondDisposeIsHarmless()
     {
         var processor = new Processor<int>(1);

@@ -163,6 +163,7 @@ namespace Testing
             public NativeArray<ProcessorEntry> Entries;
             [ReadOnly]
             public NativeArray<int> ProcessingOrder;
+            [NativeDisableParallelForRestriction]
             public NativeArray<float> ExecutionCosts;
             public float DeltaTime;
             public int Count;
