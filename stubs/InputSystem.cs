@@ -10,9 +10,14 @@ namespace UnityEngine.InputSystem
     public class InputAction
     {
         public event Action<CallbackContext> performed;
+        public event Action<CallbackContext> canceled;
 
-        /// <summary>The device's part: performs the action with a button value.</summary>
-        public void Perform(float value) => performed?.Invoke(new CallbackContext(value));
+        /// <summary>The device's part, as on an ordinary button action: a press performs it, a release cancels it.</summary>
+        public void Perform(float value)
+        {
+            var context = new CallbackContext(value);
+            (context.ReadValueAsButton() ? performed : canceled)?.Invoke(context);
+        }
 
         public readonly struct CallbackContext
         {

@@ -16,8 +16,8 @@ namespace _02.Scripts.Util
         public static Observable<InputAction.CallbackContext> ButtonUpAsObservable(this InputAction? action)
         {
             return Observable.FromEvent<InputAction.CallbackContext>(
-                    handler => action!.performed += handler, 
-                    handler => action!.performed -= handler
+                    handler => action!.canceled += handler, 
+                    handler => action!.canceled -= handler
                 ).Where(ctx => !ctx.ReadValueAsButton());
         }
     }
