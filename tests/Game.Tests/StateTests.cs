@@ -21,6 +21,7 @@ public class StateTests
         var requester = state.Active(first);
         state.Active(second);
         requester.Dispose();
+        requester.Dispose();
         Assert.True(state);
         state.DeActive(second);
 

@@ -165,7 +165,7 @@ namespace Scripts.Util.State
 
             public void  Dispose()
             {
-                _state.DeActive(_owner);
+                _state?.DeActive(_owner);
             }
         }
         
