@@ -90,6 +90,23 @@ public class PoolManagerTests
     }
 
     [Fact]
+    public void ClearKeepsPinnedPreloadsIdleOrInUse()
+    {
+        var prefab = NewPrefab();
+        PoolManager.Preload(prefab, 2, true);
+        var inUse = PoolManager.Get(prefab);
+        var made = Thing.Made;
+
+        PoolManager.Clear();
+        var idle = PoolManager.Get(prefab);
+        Assert.Equal(made, Thing.Made);
+        PoolManager.Release(inUse);
+
+        Assert.True(idle != null);
+        Assert.True(PoolManager.IsPooled(inUse));
+    }
+
+    [Fact]
     public void VacuumCountsInstancesDestroyedOutsideThePool()
     {
         var instance = PoolManager.Get(NewPrefab());

@@ -335,7 +335,7 @@ public static partial class PoolManager
         /// </summary>
         public abstract void ReRegister();
 
-        internal abstract void ClearInternal(); // For full reset on Clear()
+        internal abstract void ClearInternal(); // For full reset on Clear(), pinned preloads aside
 
         /// <summary>
         /// Remove destroyed pool object entries from this pool's internal lists.
@@ -376,20 +376,24 @@ public static partial class PoolManager
             {
                 PoolByType[typeof(T)] = this;
             }
+            foreach (var id in _prefabs.Keys)
+                Pools[id] = this;
         }
 
         internal override void ClearInternal()
         {
-            _components.Clear();
-            _spawnHandles.Clear();
-            _despawnHandles.Clear();
-            _pooledObjects.Clear();
-            _prefabs.Clear();
-            _pinnedPreloadedObjects.Clear();
+            // Pinned preloaded instances stay registered and in the pool.
+            foreach (var id in _prefabs.Keys.Where(id => !_pinnedPreloadedObjects.Contains(id)).ToArray())
+            {
+                _components.Remove(id);
+                _spawnHandles.Remove(id);
+                _despawnHandles.Remove(id);
+                _pooledObjects.Remove(id);
+                _prefabs.Remove(id);
+            }
 
             foreach (var l in _lists.Values)
-                CollectionPool<List<PoolItem>, PoolItem>.Release(l);
-            _lists.Clear();
+                l.RemoveAll(item => !_pinnedPreloadedObjects.Contains(item.GameObject.GetInstanceID()));
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
