@@ -61,9 +61,9 @@ public class AutoCompletePanel : MonoBehaviour
     {
         while (_autoCompleteTexts.Count > _currentHints.Count)
         {
-            var go = _autoCompleteTexts[^1];
+            var text = _autoCompleteTexts[^1];
             _autoCompleteTexts.RemoveAt(_autoCompleteTexts.Count - 1);
-            Destroy(go.gameObject);
+            Destroy(text.gameObject);
         }
         
         while (_autoCompleteTexts.Count < _currentHints.Count)

@@ -201,7 +201,7 @@ public static partial class PoolManager
     /// </summary>
     public static void Clear()
     {
-        var st = DateTime.Now;
+        var start = DateTime.Now;
 
         //이렇게 하는 이유는 foreach 순회 중에는 컬렉션의 항목을 수정할 수 없기 때문입니다.
         // 그래서 ReRegister할 풀들을 임시로 리스트에 담아두고, foreach 순회가 끝난 후에 ReRegister 합니다.
@@ -227,8 +227,7 @@ public static partial class PoolManager
 
         GarbageCollector.CollectIncremental(0);
 
-        var en = DateTime.Now;
-        Debug.Log($"[PoolManager] Clear all pool objects took {en - st}");
+        Debug.Log($"[PoolManager] Clear all pool objects took {DateTime.Now - start}");
     }
 
     /// <summary>
@@ -236,7 +235,7 @@ public static partial class PoolManager
     /// </summary>
     public static void ClearInactiveObjects()
     {
-        var st = DateTime.Now;
+        var start = DateTime.Now;
 
         foreach (var pool in PoolByType.Values)
         {
@@ -246,8 +245,7 @@ public static partial class PoolManager
         Resources.UnloadUnusedAssets();
         GarbageCollector.CollectIncremental(0);
 
-        var en = DateTime.Now;
-        Debug.Log($"[PoolManager] Clear inactive pool objects took {en - st}");
+        Debug.Log($"[PoolManager] Clear inactive pool objects took {DateTime.Now - start}");
 
         Vacuum();
     }
@@ -259,7 +257,7 @@ public static partial class PoolManager
     /// </summary>
     public static void Vacuum()
     {
-        var st = DateTime.Now;
+        var start = DateTime.Now;
         var removed = 0;
 
         foreach (var pool in PoolByType.Values)
@@ -267,8 +265,7 @@ public static partial class PoolManager
             removed += pool.VacuumDestroyedObjects();
         }
 
-        var en = DateTime.Now;
-        Debug.Log($"[PoolManager] Vacuum removed {removed} destroyed objects, took {en - st}");
+        Debug.Log($"[PoolManager] Vacuum removed {removed} destroyed objects, took {DateTime.Now - start}");
     }
 
     /// <summary>
@@ -392,8 +389,8 @@ public static partial class PoolManager
                 _prefabs.Remove(id);
             }
 
-            foreach (var l in _lists.Values)
-                l.RemoveAll(item => !_pinnedPreloadedObjects.Contains(item.GameObject.GetInstanceID()));
+            foreach (var list in _lists.Values)
+                list.RemoveAll(item => !_pinnedPreloadedObjects.Contains(item.GameObject.GetInstanceID()));
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -754,8 +751,7 @@ public static partial class PoolManager
         {
             if (_isQuitting) return;
 
-            var pl = _prefabs.Values.Distinct();
-            foreach (var prefab in pl)
+            foreach (var prefab in _prefabs.Values.Distinct())
             {
                 if (prefab == null) continue;
                 ClearPoolForObject(prefab);

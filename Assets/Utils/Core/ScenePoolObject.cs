@@ -10,7 +10,7 @@ public class ScenePoolObject : MonoBehaviour
     void Awake()
     {
         // Fire the spawn event when this object appears in a scene
-        foreach (var despawnHandle in GetComponentsInChildren<IPoolSpawn>(true))
-            despawnHandle.OnSpawned();
+        foreach (var spawnHandle in GetComponentsInChildren<IPoolSpawn>(true))
+            spawnHandle.OnSpawned();
     }
 }

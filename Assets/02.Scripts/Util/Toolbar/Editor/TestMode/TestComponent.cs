@@ -15,9 +15,9 @@ public class TestComponent : MonoBehaviour
 
     private static async UniTask StartGameAsync()
     {
-        var am = FindFirstObjectByType<LocalTest>();
+        var test = FindFirstObjectByType<LocalTest>();
         Debug.Log("StartHost");
-        am.SetupLocalTransport();
+        test.SetupLocalTransport();
         CustomNetworkManager.Instance.StartHost();
 
         // wait until dummy scene is loaded
