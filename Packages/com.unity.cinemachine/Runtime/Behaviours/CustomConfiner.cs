@@ -19,8 +19,8 @@ public class CustomConfiner : CinemachineExtension
     /// </summary>
     public Collider2D BoundingShape2D;
 
-    [TooltipAttribute("Damping applied around corners to avoid jumps.  Higher numbers are more gradual.")]
-    [RangeAttribute(0, 5)]
+    [Tooltip("Damping applied around corners to avoid jumps.  Higher numbers are more gradual.")]
+    [Range(0, 5)]
     [FormerlySerializedAs("m_Damping")]
     public float Damping;
     public float SlowingDistance;
