@@ -46,6 +46,9 @@ public class PoolManagerTests
         Engine.Frames(10, 0.02f);
 
         Assert.True(PoolManager.IsPooled(instance));
+        var now = PoolManager.Get(NewPrefab());
+        now.ReturnToPool(0f);
+        Assert.True(PoolManager.IsPooled(now));
     }
 
     [Fact]

@@ -77,5 +77,9 @@ public class StateTests
 
         Assert.False(state);
         Assert.Equal(new[] { false, true, false }, emitted);
+        var subscribed = 0;
+        var counted = new ReactiveState(Observable.Create<bool>(_ => { subscribed++; return Disposable.Create(() => subscribed--); }));
+        counted.Dispose();
+        Assert.Equal(0, subscribed);
     }
 }

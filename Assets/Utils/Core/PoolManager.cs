@@ -120,8 +120,14 @@ public static partial class PoolManager
     /// <typeparam name="T">The type of instance to release.</typeparam>
     public static void Release<T>(T obj, float delay) where T : Object
     {
-        if (obj is null || delay <= 0)
+        if (obj is null)
             return;
+
+        if (delay <= 0)
+        {
+            Release(obj);
+            return;
+        }
 
         var gameObject = GetGameObject(obj);
         if (gameObject is null)

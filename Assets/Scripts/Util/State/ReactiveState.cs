@@ -1,3 +1,4 @@
+using System;
 using R3;
 
 namespace Scripts.Util.State
@@ -5,6 +6,7 @@ namespace Scripts.Util.State
     public class ReactiveState : State
     {
         private ReadOnlyReactiveProperty<bool> ActiveCondition { get; }
+        private IDisposable Subscription { get; }
     
         protected override void CalculateValue()
         {
@@ -18,13 +20,14 @@ namespace Scripts.Util.State
         public ReactiveState(R3.Observable<bool> activeCondition)
         {
             ActiveCondition = activeCondition.ToReadOnlyReactiveProperty();
-            activeCondition.Subscribe(this, (_, state) => state.CalculateValue());
+            Subscription = activeCondition.Subscribe(this, (_, state) => state.CalculateValue());
             ValueCache = ActiveCondition.CurrentValue;
         }
 
         public override void Dispose()
         {
             base.Dispose();
+            Subscription.Dispose();
             ActiveCondition.Dispose();
         }
 
